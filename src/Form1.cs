@@ -89,17 +89,21 @@ namespace SmartCutAndPaste
 				{
 					components.Dispose();
 				}
+				notifyIcon1.Dispose();
 			}
 			
 			// UNREGISTER THE HOT KEYS 
-			NativeWIN32.UnregisterHotKey(Handle, 210);
-			NativeWIN32.UnregisterHotKey(Handle, 211);
-			NativeWIN32.UnregisterHotKey(Handle, 212);
-			NativeWIN32.UnregisterHotKey(Handle, 213);
-			NativeWIN32.UnregisterHotKey(Handle, 214);
-			NativeWIN32.UnregisterHotKey(Handle, 215);
-			NativeWIN32.UnregisterHotKey(Handle, 216);
-			NativeWIN32.UnregisterHotKey(Handle, 217);
+			if (IsHandleCreated)
+			{
+				NativeWIN32.UnregisterHotKey(Handle, 210);
+				NativeWIN32.UnregisterHotKey(Handle, 211);
+				NativeWIN32.UnregisterHotKey(Handle, 212);
+				NativeWIN32.UnregisterHotKey(Handle, 213);
+				NativeWIN32.UnregisterHotKey(Handle, 214);
+				NativeWIN32.UnregisterHotKey(Handle, 215);
+				NativeWIN32.UnregisterHotKey(Handle, 216);
+				NativeWIN32.UnregisterHotKey(Handle, 217);
+			}
 			base.Dispose( disposing );
 		}
 

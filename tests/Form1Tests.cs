@@ -36,6 +36,14 @@ namespace SmartCutAndPaste.Tests
 				.Invoke(icon, new object[] { new MouseEventArgs(button, 1, 0, 0, 0) });
 		}
 
+		private static MenuItem TrayMenuItem(Form1 form, string text)
+		{
+			foreach (MenuItem item in Part<NotifyIcon>(form, "notifyIcon1").ContextMenu.MenuItems)
+				if (item.Text == text)
+					return item;
+			return null;
+		}
+
 		[Test]
 		public void StartLoadsBothIconsAndShowsTheTrayIcon()
 		{
@@ -96,9 +104,17 @@ namespace SmartCutAndPaste.Tests
 				Assert.IsFalse(form.Visible);
 				TrayMouseDown(form, MouseButtons.Right);
 				Assert.IsFalse(form.Visible);
-				Part<MenuItem>(form, "ShowButton").PerformClick();
+				TrayMenuItem(form, "Show").PerformClick();
 				Assert.IsTrue(form.Visible);
 			}
+		}
+
+		[Test]
+		public void ExitFromTheTrayMenuEndsRun()
+		{
+			Form1 form = new Form1();
+			form.Shown += delegate { TrayMenuItem(form, "Exit").PerformClick(); };
+			Assert.DoesNotThrow(() => Application.Run(form));
 		}
 	}
 }
