@@ -462,7 +462,10 @@ namespace SmartCutAndPaste
         {
             // Only the first listed format is kept, so a copy offered in several formats is stored
             // in just one of them. With no formats at all the slot keeps its earlier contents.
-            String[] formats = System.Windows.Forms.Clipboard.GetDataObject().GetFormats();
+            System.Windows.Forms.IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
+            if (data == null)
+                return;
+            String[] formats = data.GetFormats();
             if (formats.Length == 0)
                 return;
             String rtype = formats[0];

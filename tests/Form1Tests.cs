@@ -76,6 +76,23 @@ namespace SmartCutAndPaste.Tests
 		}
 
 		[Test]
+		public void SetOnAnEmptyClipboardKeepsTheSlot()
+		{
+			using (Form1 form = new Form1())
+			{
+				form.Show();
+				Clipboard.SetText("alpha");
+				Click(form, "F9SetButton");
+				Clipboard.Clear();
+				Click(form, "F9SetButton");
+				Clipboard.SetText("beta");
+
+				Click(form, "F9InvokeButton");
+				Assert.AreEqual("alpha", Clipboard.GetText());
+			}
+		}
+
+		[Test]
 		public void HotKeysStoreAndPutBackAndDropErrors()
 		{
 			using (Form1 form = new Form1())
