@@ -497,20 +497,25 @@ namespace SmartCutAndPaste
             switch (id)
             {
                 case 1:
-                    // Passing true asks the clipboard to keep the data after this program exits.
-                    System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard1, true);
+                    // Passing true asks the clipboard to keep the data after this program exits. A slot
+                    // never set is null and leaves the clipboard as it is.
+                    if (m_Clipboard1 != null)
+                        System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard1, true);
                     break;
 
                 case 2:
-                    System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard2, true);
+                    if (m_Clipboard2 != null)
+                        System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard2, true);
                     break;
 
                 case 3:
-                    System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard3, true);
+                    if (m_Clipboard3 != null)
+                        System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard3, true);
                     break;
 
                 case 4:
-                    System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard4, true);
+                    if (m_Clipboard4 != null)
+                        System.Windows.Forms.Clipboard.SetDataObject(m_Clipboard4, true);
                     break;
             }
         }

@@ -72,6 +72,9 @@ namespace SmartCutAndPaste.Tests
 				Assert.AreEqual("alpha", Clipboard.GetText());
 				Click(form, "F10InvokeButton");
 				Assert.AreEqual("beta", Clipboard.GetText());
+
+				Click(form, "F11InvokeButton");
+				Assert.AreEqual("beta", Clipboard.GetText());
 			}
 		}
 
