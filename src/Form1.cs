@@ -468,25 +468,25 @@ namespace SmartCutAndPaste
             String[] formats = data.GetFormats();
             if (formats.Length == 0)
                 return;
-            String rtype = formats[0];
+            String format = formats[0];
     
             switch (id)
             {
                 case 1:
                     // The slot holds the bare data of that one format, not the whole data object.
-                    m_Clipboard1 = System.Windows.Forms.Clipboard.GetDataObject().GetData(rtype);
+                    m_Clipboard1 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
                     break;
 
                 case 2:
-                    m_Clipboard2 = System.Windows.Forms.Clipboard.GetDataObject().GetData(rtype);
+                    m_Clipboard2 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
                     break;
 
                 case 3:
-                    m_Clipboard3 = System.Windows.Forms.Clipboard.GetDataObject().GetData(rtype);
+                    m_Clipboard3 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
                     break;
 
                 case 4:
-                    m_Clipboard4 = System.Windows.Forms.Clipboard.GetDataObject().GetData(rtype);
+                    m_Clipboard4 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
                     break;
             }
         }
