@@ -42,10 +42,10 @@ namespace SmartCutAndPaste
         private bool m_IsHidden = false;
 
         //	The buffers
-        private Object m_Clipboard1;
         /// <summary>
         /// Slots 1 to 4 belong to F9 to F12 and stay null until they are first set.
         /// </summary>
+        private Object m_Clipboard1;
         private Object m_Clipboard2;
         private Object m_Clipboard3;
         private Object m_Clipboard4;
