@@ -474,19 +474,19 @@ namespace SmartCutAndPaste
             {
                 case 1:
                     // The slot holds the bare data of that one format, not the whole data object.
-                    m_Clipboard1 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
+                    m_Clipboard1 = data.GetData(format);
                     break;
 
                 case 2:
-                    m_Clipboard2 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
+                    m_Clipboard2 = data.GetData(format);
                     break;
 
                 case 3:
-                    m_Clipboard3 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
+                    m_Clipboard3 = data.GetData(format);
                     break;
 
                 case 4:
-                    m_Clipboard4 = System.Windows.Forms.Clipboard.GetDataObject().GetData(format);
+                    m_Clipboard4 = data.GetData(format);
                     break;
             }
         }
